@@ -1,7 +1,6 @@
 using UnityEngine;
 using LuaInterface;
 using LuaFramework;
-using UnityEngine.SceneManagement;
 
 // Make the script also work in edit mode.
 [ExecuteInEditMode]

@@ -1,3 +1,5 @@
+using LuaFramework;
+
 /// <summary>
 /// The IView implementation.
 /// </summary>

@@ -1,0 +1,3 @@
+public interface ICommand {
+    void Execute(IMessage message);
+}

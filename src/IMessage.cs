@@ -1,0 +1,9 @@
+public interface IMessage {
+    string Name { get; }
+
+    object Body { get; set; }
+
+    string Type { get; set; }
+
+    string ToString();
+}

@@ -1,0 +1,3 @@
+public interface IView {
+    void OnMessage(IMessage message);
+}

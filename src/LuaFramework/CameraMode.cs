@@ -1,0 +1,5 @@
+namespace LuaFramework {
+    public enum CameraMode {
+        FocusPoint,
+    }
+}
