@@ -9,11 +9,6 @@ public class NodeEffectTests
         EngineLoop.Clear();
     }
 
-    static void AssertNear(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + " but was " + actual);
-    }
-
     [Fact]
     public void ColorChangeShowsEachColourInTurnAndPausesWhileInvisible()
     {
@@ -58,15 +53,15 @@ public class NodeEffectTests
         AnimationMove move = AddMove(AnimationMove.Style.Once);
         move.BeginPlay();
         TestGame.Steps(2, 0.5f);
-        AssertNear(new Vector3(0, 2.5f, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 2.5f, 0), move.transform.localPosition);
         TestGame.Steps(4, 0.5f);
-        AssertNear(new Vector3(0, 10, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 10, 0), move.transform.localPosition);
 
         move.RevertPlay();
         TestGame.Steps(2, 0.5f);
-        AssertNear(new Vector3(0, 7.5f, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 7.5f, 0), move.transform.localPosition);
         TestGame.Steps(4, 0.5f);
-        AssertNear(Vector3.zero, move.transform.localPosition);
+        TestGame.AssertNear(Vector3.zero, move.transform.localPosition);
     }
 
     [Fact]
@@ -75,11 +70,11 @@ public class NodeEffectTests
         AnimationMove move = AddMove(AnimationMove.Style.PingPong);
         move.BeginPlay();
         TestGame.Steps(5, 0.5f);
-        AssertNear(new Vector3(0, 10, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 10, 0), move.transform.localPosition);
         TestGame.Steps(2, 0.5f);
-        AssertNear(new Vector3(0, 7.5f, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 7.5f, 0), move.transform.localPosition);
         TestGame.Steps(3, 0.5f);
-        AssertNear(Vector3.zero, move.transform.localPosition);
+        TestGame.AssertNear(Vector3.zero, move.transform.localPosition);
         Assert.False(move.enabled);
     }
 
@@ -89,9 +84,9 @@ public class NodeEffectTests
         AnimationMove move = AddMove(AnimationMove.Style.Loop);
         move.BeginPlay();
         TestGame.Steps(5, 0.5f);
-        AssertNear(Vector3.zero, move.transform.localPosition);
+        TestGame.AssertNear(Vector3.zero, move.transform.localPosition);
         TestGame.Steps(2, 0.5f);
-        AssertNear(new Vector3(0, 2.5f, 0), move.transform.localPosition);
+        TestGame.AssertNear(new Vector3(0, 2.5f, 0), move.transform.localPosition);
     }
 
     static AnimationRotate AddRotate(AnimationRotate.Style style)
@@ -110,16 +105,16 @@ public class NodeEffectTests
     {
         AnimationRotate rotate = AddRotate(AnimationRotate.Style.Once);
         TestGame.Steps(3, 0.25f);
-        AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
         TestGame.Steps(2, 0.25f);
-        AssertNear(new Vector3(0, 0, 90), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 90), rotate.transform.localEulerAngles);
 
         rotate.RevertPlay();
         TestGame.Steps(3, 0.25f);
-        AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
 
         rotate.Stop();
-        AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
+        TestGame.AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
         Assert.False(rotate.enabled);
     }
 
@@ -128,11 +123,11 @@ public class NodeEffectTests
     {
         AnimationRotate rotate = AddRotate(AnimationRotate.Style.PingPong);
         TestGame.Steps(5, 0.25f);
-        AssertNear(new Vector3(0, 0, 90), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 90), rotate.transform.localEulerAngles);
         TestGame.Steps(3, 0.25f);
-        AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
         TestGame.Steps(3, 0.25f);
-        AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
+        TestGame.AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
         Assert.False(rotate.enabled);
     }
 
@@ -141,9 +136,9 @@ public class NodeEffectTests
     {
         AnimationRotate rotate = AddRotate(AnimationRotate.Style.Loop);
         TestGame.Steps(5, 0.25f);
-        AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
+        TestGame.AssertNear(Vector3.zero, rotate.transform.localEulerAngles);
         TestGame.Steps(3, 0.25f);
-        AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
+        TestGame.AssertNear(new Vector3(0, 0, 45), rotate.transform.localEulerAngles);
     }
 
     [Fact]
@@ -157,14 +152,14 @@ public class NodeEffectTests
         move.XDis = 4;
         move.BeginPlay();
         EngineLoop.Step(1f);
-        AssertNear(Vector3.zero, target.localPosition);
+        TestGame.AssertNear(Vector3.zero, target.localPosition);
 
         move.Speed = 2;
         move.BeginPlay();
         EngineLoop.Step(1f);
-        AssertNear(new Vector3(2, 0, 0), target.localPosition);
+        TestGame.AssertNear(new Vector3(2, 0, 0), target.localPosition);
         EngineLoop.Step(1.5f);
-        AssertNear(new Vector3(4, 0, 0), target.localPosition);
+        TestGame.AssertNear(new Vector3(4, 0, 0), target.localPosition);
     }
 
     [Fact]

@@ -51,6 +51,11 @@ public static class TestGame
         return log.ToString();
     }
 
+    public static void AssertNear(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + " but was " + actual);
+    }
+
     public static void Steps(int count, float deltaTime)
     {
         for (int i = 0; i < count; i++)

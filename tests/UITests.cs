@@ -10,11 +10,6 @@ public class UITests
         EngineLoop.Clear();
     }
 
-    static void AssertNear(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < 0.001f, "expected " + expected + " but was " + actual);
-    }
-
     static UILabel AddLabel(NGUIText.Alignment alignment)
     {
         UILabel label = new GameObject("label").AddComponent<UILabel>();
@@ -46,7 +41,7 @@ public class UITests
         {
             Assert.Equal("aaaa    \nbbbbbbbb", EmojiText.WrapTextWithEmoji(label, "aaaa[e1]bbbbbbbb"));
             Assert.Equal(new List<string> { "[e1]" }, emojis);
-            AssertNear(new Vector3(40, -20, 0), positions[0]);
+            TestGame.AssertNear(new Vector3(40, -20, 0), positions[0]);
         }
         finally
         {
@@ -168,7 +163,7 @@ public class UITests
 
         EngineLoop.Step(0.02f);
         float expected = (float)(0.1 / System.Math.Tan(System.Math.PI / 6));
-        AssertNear(new Vector3(expected, 0, 0), widget.transform.position);
+        TestGame.AssertNear(new Vector3(expected, 0, 0), widget.transform.position);
     }
 
     [Fact]
@@ -248,6 +243,6 @@ public class UITests
 
         EngineLoop.Step(0.02f);
         float side = (float)(10 * System.Math.Sin(System.Math.PI / 4));
-        AssertNear(new Vector3(-side, side, 0), manager.transform.position);
+        TestGame.AssertNear(new Vector3(-side, side, 0), manager.transform.position);
     }
 }
