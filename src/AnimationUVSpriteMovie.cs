@@ -40,9 +40,10 @@ public class AnimationUVSpriteMovie : AnimationBase
             return;
         }
 
+        m_curPassTime += Time.deltaTime;
         if (m_curPassTime >= m_perFrameTime)
         {
-            m_curPassTime = 0;
+            m_curPassTime -= m_perFrameTime;
             m_curIndex += 1;
 
             if (m_curIndex >= m_sumFrame)
@@ -60,10 +61,6 @@ public class AnimationUVSpriteMovie : AnimationBase
             }
 
             this.UpdateOneFrame();
-        }
-        else
-        {
-            m_curPassTime += Time.deltaTime;
         }
     }
 

@@ -124,10 +124,13 @@ public class LuaBehaviourTests
         comp.objects = new object[] { 5, true, 1.5f, "door", new Vector3(1, 2, 3), new Color(1, 0, 0, 1), curve, material,
             new List<Vector2> { new Vector2(1, 2) }, null };
 
-        comp.OnBeforeSerialize();
-        comp.keys = null;
-        comp.objects = null;
-        comp.OnAfterDeserialize();
+        for (int i = 0; i < 2; i++)
+        {
+            comp.OnBeforeSerialize();
+            comp.keys = null;
+            comp.objects = null;
+            comp.OnAfterDeserialize();
+        }
 
         Assert.Equal(new string[] { "hp", "alive", "speed", "name", "pos", "tint", "curve", "mat", "path" }, comp.keys);
         Assert.Equal(new object[] { 5, true, 1.5f, "door", new Vector3(1, 2, 3), new Color(1, 0, 0, 1), curve, material,

@@ -16,10 +16,13 @@ public class LuaSkillComponentTests
         LuaSkillComponent skill = new GameObject("skill").AddComponent<LuaSkillComponent>();
         skill.keys = keys;
         skill.objects = objects;
-        skill.OnBeforeSerialize();
-        skill.keys = null;
-        skill.objects = null;
-        skill.OnAfterDeserialize();
+        for (int i = 0; i < 2; i++)
+        {
+            skill.OnBeforeSerialize();
+            skill.keys = null;
+            skill.objects = null;
+            skill.OnAfterDeserialize();
+        }
         return skill;
     }
 

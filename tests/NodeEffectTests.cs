@@ -216,14 +216,18 @@ public class NodeEffectTests
         movie.BeginPlay();
         Assert.Equal(new Vector2(0.25f, 0.5f), renderer.material.GetTextureScale("_MainTex"));
         Assert.Equal(new Vector2(0, 0.5f), renderer.material.GetTextureOffset("_MainTex"));
-        TestGame.Steps(10, 0.25f);
-        Assert.Equal(new Vector2(0.25f, 0), renderer.material.GetTextureOffset("_MainTex"));
-        TestGame.Steps(10, 0.25f);
+        TestGame.Steps(3, 0.25f);
+        Assert.Equal(new Vector2(0.75f, 0.5f), renderer.material.GetTextureOffset("_MainTex"));
+        TestGame.Steps(4, 0.25f);
+        Assert.Equal(new Vector2(0.75f, 0), renderer.material.GetTextureOffset("_MainTex"));
+        TestGame.Steps(3, 0.25f);
         Assert.Equal(new Vector2(0.75f, 0), renderer.material.GetTextureOffset("_MainTex"));
 
         movie.IsLoop = true;
         movie.BeginPlay();
-        TestGame.Steps(16, 0.25f);
+        TestGame.Steps(7, 0.25f);
+        Assert.Equal(new Vector2(0.75f, 0), renderer.material.GetTextureOffset("_MainTex"));
+        EngineLoop.Step(0.25f);
         Assert.Equal(new Vector2(0, 0.5f), renderer.material.GetTextureOffset("_MainTex"));
     }
 

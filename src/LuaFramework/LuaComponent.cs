@@ -222,7 +222,7 @@ namespace LuaFramework
                 bw.Write((byte)SerializeType.UnityObject);
                 bw.Write((int)(uList.Count - 1));
             }
-            else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            else if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 bw.Write((byte)SerializeType.Array);
                 IList list = (IList)o;

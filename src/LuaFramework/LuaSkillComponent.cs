@@ -221,11 +221,11 @@ namespace LuaFramework
                 bw.Write((byte)SerializeType.UnityObject);
                 bw.Write(uList.Count - 1);
             }
-            else if(type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            else if(type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                // Only List<T> is accepted. Elements are written recursively with their index as
-                // key, so nested lists work. On load they come back as object[], not as the
-                // original list type.
+                // List<T> and arrays are accepted. Elements are written recursively with their
+                // index as key, so nested lists work. On load they come back as object[], not as
+                // the original list type.
                 bw.Write((byte)SerializeType.Array);
                 System.Collections.IList list = ((System.Collections.IList)o);
                 bw.Write(list.Count);
