@@ -223,9 +223,9 @@ namespace LuaFramework
             }
             else if(type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
-                // List<T> and arrays are accepted. Elements are written recursively with their
-                // index as key, so nested lists work. On load they come back as object[], not as
-                // the original list type.
+                // A List<T> or an array. Elements are written recursively with their index as
+                // key, so nested lists work. On load they come back as object[], not as the
+                // original list type.
                 bw.Write((byte)SerializeType.Array);
                 System.Collections.IList list = ((System.Collections.IList)o);
                 bw.Write(list.Count);
