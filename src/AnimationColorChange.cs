@@ -36,6 +36,8 @@ public class AnimationColorChange : AnimationBase
         }
 
         m_isStart = true;
+        index = 0;
+        timeCount = 0;
         // Renderer.material gives this renderer its own material copy, so other objects sharing
         // the material are not recoloured.
         if (m_renderer.material.HasProperty("_Color"))

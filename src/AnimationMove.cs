@@ -24,8 +24,9 @@ public class AnimationMove : AnimationBase
     private void Awake()
     {
         // The rest position and offset are read once here, so later edits to moveX/Y/Z are
-        // ignored.
+        // ignored. Until BeginPlay the target is the rest position, so the node stays put.
         m_oriPos = transform.localPosition;
+        target = m_oriPos;
         m_move.x = moveX;
         m_move.y = moveY;
         m_move.z = moveZ;

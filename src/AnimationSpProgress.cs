@@ -28,6 +28,11 @@ public class AnimationSpProgress : MonoBehaviour
 
         float tempChange = Time.deltaTime * m_per;
         m_sp.fillAmount += tempChange;
+        // A step that would carry the fill past m_end stops at it.
+        if ((m_sp.fillAmount - m_end) * m_per > 0)
+        {
+            m_sp.fillAmount = m_end;
+        }
         float tempDis = Mathf.Abs(m_sp.fillAmount - m_end);
 
         // Finishes once within 0.01 of m_end. m_isStart is cleared first, so the callback fires

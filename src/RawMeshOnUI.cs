@@ -17,10 +17,10 @@ public class RawMeshOnUI : MonoBehaviour {
 
     /// <summary>
     /// Rebuild already sets mStarted, so a call to Rebuild before Start makes Start skip its own
-    /// setup.
+    /// setup, unless the panel is still to be found.
     /// </summary>
     void Start () {
-        if(mStarted)
+        if(mStarted && panel != null)
         {
             return;
         }

@@ -49,6 +49,11 @@ public class RenderCover : MonoBehaviour
             Debug.LogWarning("Parents do not has UIWidget component.");
             return;
         }
+        // The widget gets its draw call only once its panel has drawn it; until then nothing is set.
+        if (tempUIWidget.drawCall == null)
+        {
+            return;
+        }
         // Writes to the shared material, so every renderer using that material gets this queue.
         // The +1 puts it one step after the parent widget's draw call, so it draws just above.
         render.sharedMaterial.renderQueue = tempUIWidget.drawCall.renderQueue + 1;

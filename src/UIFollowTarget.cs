@@ -11,10 +11,11 @@ public class UIFollowTarget : MonoBehaviour
 
 	// Use this for initialization
 	void Start () {
-        // Start overwrites any cameras set in the Inspector or through the setters before Start
-        // runs.
-        sceneCamera = Camera.main;
-        nguiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
+        // Cameras set in the Inspector or through the setters before Start runs are kept.
+        if (sceneCamera == null)
+            sceneCamera = Camera.main;
+        if (nguiCamera == null)
+            nguiCamera = NGUITools.FindCameraForLayer(gameObject.layer);
 	}
 	
 	// Update is called once per frame

@@ -46,6 +46,11 @@ public class LuaBehaviourTests
 
         Assert.Equal("Awake,Start,Update,Trigger,Collision,Down", lua.GetFunction("HeroCalls").LazyCall(hero)[0]);
         Assert.Same(hero, EventComponent.Get(go));
+
+        lua.DoString("Ghost = { New = function(go, comp) end }");
+        GameObject ghost = new GameObject("ghost");
+        Assert.Null(EventComponent.Add(ghost, (LuaTable)TestGame.Eval("Ghost"), false));
+        Assert.True(ghost.GetComponent<EventComponent>() == null);
     }
 
     static LuaFunction[] Records(LuaState lua, params string[] labels)
@@ -92,6 +97,7 @@ public class LuaBehaviourTests
             "Enter", "Exit", "RenderImage", "PreRender", "PostRender", "PreCull");
 
         LRBFactory.AddLuaRenderBehaviour(go, "post", f[0], f[1], f[2], f[3], f[4], f[5], f[6], f[7], f[8], f[9], f[10], f[11], f[12], f[13]);
+        new GameObject("plain").AddComponent<LuaRenderBehaviour>();
         EngineLoop.Step(0.02f);
         go.SendMessage("OnAnimationClipFinish", "open");
         Object.DestroyImmediate(go);
@@ -120,9 +126,9 @@ public class LuaBehaviourTests
         Material material = new Material();
         AnimationCurve curve = new AnimationCurve();
         LuaComponent comp = new GameObject("node").AddComponent<LuaComponent>();
-        comp.keys = new string[] { "hp", "alive", "speed", "name", "pos", "tint", "curve", "mat", "path", "none" };
+        comp.keys = new string[] { "hp", "alive", "speed", "name", "pos", "tint", "curve", "mat", "path", "none", "slots" };
         comp.objects = new object[] { 5, true, 1.5f, "door", new Vector3(1, 2, 3), new Color(1, 0, 0, 1), curve, material,
-            new List<Vector2> { new Vector2(1, 2) }, null };
+            new List<Vector2> { new Vector2(1, 2) }, null, new List<Material> { null, material } };
 
         for (int i = 0; i < 2; i++)
         {
@@ -132,8 +138,8 @@ public class LuaBehaviourTests
             comp.OnAfterDeserialize();
         }
 
-        Assert.Equal(new string[] { "hp", "alive", "speed", "name", "pos", "tint", "curve", "mat", "path" }, comp.keys);
+        Assert.Equal(new string[] { "hp", "alive", "speed", "name", "pos", "tint", "curve", "mat", "path", "slots" }, comp.keys);
         Assert.Equal(new object[] { 5, true, 1.5f, "door", new Vector3(1, 2, 3), new Color(1, 0, 0, 1), curve, material,
-            new object[] { new Vector2(1, 2) } }, comp.objects);
+            new object[] { new Vector2(1, 2) }, new object[] { null, material } }, comp.objects);
     }
 }

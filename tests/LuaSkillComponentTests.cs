@@ -29,15 +29,16 @@ public class LuaSkillComponentTests
     [Fact]
     public void KeysAndObjectsSurviveAndListsComeBackAsArrays()
     {
-        LuaSkillComponent skill = RoundTrip(new string[] { "damage", "none", "targets" },
-            new object[] { 12, null, new List<int> { 3, 4 } });
+        LuaSkillComponent skill = RoundTrip(new string[] { "damage", "none", "targets", "slots" },
+            new object[] { 12, null, new List<int> { 3, 4 }, new List<GameObject> { null } });
 
-        Assert.Equal(new string[] { "damage", "targets" }, skill.keys);
+        Assert.Equal(new string[] { "damage", "targets", "slots" }, skill.keys);
+        Assert.Equal(new object[] { null }, skill.GetObj("slots"));
         Assert.Equal(12, skill.GetObj("damage"));
         Assert.Equal(new object[] { 3, 4 }, skill.GetObj("targets"));
         Assert.Null(skill.GetObj("none"));
         Assert.Equal(new object[] { 3, 4 }, skill.GetObjByIndex(1));
-        Assert.Null(skill.GetObjByIndex(2));
+        Assert.Null(skill.GetObjByIndex(3));
     }
 
     [Fact]

@@ -31,6 +31,12 @@ public class NodeEffectTests
         TestGame.Steps(3, 1f);
         Assert.Equal(blue, renderer.material.color);
 
+        anim.BeginPlay();
+        Assert.Equal(red, renderer.material.color);
+        EngineLoop.Step(1.2f);
+        Assert.Equal(green, renderer.material.color);
+        TestGame.Steps(2, 1f);
+
         anim.loop = true;
         EngineLoop.Step(1f);
         Assert.Equal(red, renderer.material.color);
@@ -50,6 +56,12 @@ public class NodeEffectTests
     [Fact]
     public void MoveOnceReachesTheOffsetAndRevertPlayReturns()
     {
+        GameObject idle = new GameObject("idle");
+        idle.transform.localPosition = new Vector3(0, 5, 0);
+        idle.AddComponent<AnimationMove>();
+        EngineLoop.Step(0.5f);
+        TestGame.AssertNear(new Vector3(0, 5, 0), idle.transform.localPosition);
+
         AnimationMove move = AddMove(AnimationMove.Style.Once);
         move.BeginPlay();
         TestGame.Steps(2, 0.5f);
@@ -266,6 +278,11 @@ public class NodeEffectTests
         TestGame.Steps(2, 1f);
         Assert.Equal(1f, sprite.fillAmount);
         Assert.Equal(1.0, TestGame.Eval("finished"));
+
+        progress.StartMovie(0, 0.5f, 0.5f, lua.GetFunction("OnFinish"));
+        TestGame.Steps(3, 0.3f);
+        Assert.Equal(0.5f, sprite.fillAmount);
+        Assert.Equal(2.0, TestGame.Eval("finished"));
     }
 
     [Fact]

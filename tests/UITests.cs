@@ -91,10 +91,14 @@ public class UITests
         child.sortingOrder = 3;
         RawMeshOnUI raw = mesh.AddComponent<RawMeshOnUI>();
         raw.includeChildren = true;
+        GameObject early = AddChild(panel, "early");
+        early.AddComponent<MeshRenderer>().sortingOrder = 1;
+        early.AddComponent<RawMeshOnUI>().Rebuild();
 
         EngineLoop.Step(0.02f);
         Assert.Equal(8, mesh.GetComponent<Renderer>().sortingOrder);
         Assert.Equal(9, child.sortingOrder);
+        Assert.Equal(7, early.GetComponent<Renderer>().sortingOrder);
 
         panel.depth = 10;
         mesh.SetActive(false);
@@ -132,10 +136,14 @@ public class UITests
         GameObject lone = new GameObject("lone");
         lone.AddComponent<MeshRenderer>().sharedMaterial = new Material();
         lone.AddComponent<RenderCover>();
+        GameObject cover = AddChild(new GameObject("unpanelled").AddComponent<UIWidget>(), "cover");
+        cover.AddComponent<MeshRenderer>().sharedMaterial = new Material();
+        cover.AddComponent<RenderCover>();
 
         string log = TestGame.CaptureLog(() => EngineLoop.Step(0.02f));
         Assert.Equal(3002, material.renderQueue);
         Assert.Contains("[Warning] Parents do not has UIWidget component.", log);
+        Assert.DoesNotContain("[Error]", log);
     }
 
     static Camera AddCamera(string name, Vector3 position)
@@ -160,10 +168,17 @@ public class UITests
         GameObject widget = new GameObject("widget");
         widget.layer = 5;
         widget.AddComponent<UIFollowTarget>().SetTarget(target);
+        Camera side = AddCamera("side", new Vector3(1, 0, -10));
+        side.cullingMask = 1;
+        UIFollowTarget follower = new GameObject("follower").AddComponent<UIFollowTarget>();
+        follower.SetTarget(target);
+        follower.SetSceneCamera(side);
+        follower.SetNguiCamera(ui);
 
         EngineLoop.Step(0.02f);
         float expected = (float)(0.1 / System.Math.Tan(System.Math.PI / 6));
         TestGame.AssertNear(new Vector3(expected, 0, 0), widget.transform.position);
+        TestGame.AssertNear(Vector3.zero, follower.transform.position);
     }
 
     [Fact]

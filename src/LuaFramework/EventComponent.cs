@@ -21,7 +21,7 @@ namespace LuaFramework {
 
         /// <summary>
         /// Returns null when the class has no New function or when New does not return exactly one
-        /// value.
+        /// value; in the latter case the component is removed again.
         /// </summary>
         public static LuaTable Add(GameObject go, LuaTable tableClass, bool addNavMeshAgent) {
             LuaFunction newFun = tableClass.GetLuaFunction("New");
@@ -34,7 +34,7 @@ namespace LuaFramework {
             // second argument.
             EventComponent nb = go.AddComponent<EventComponent>();
             object[] objs = newFun.LazyCall(go, nb);
-            if (objs.Length != 1) { return null; }
+            if (objs.Length != 1) { DestroyImmediate(nb); return null; }
 
             nb.table = (LuaTable)objs[0];
             //调用lua Awake方法

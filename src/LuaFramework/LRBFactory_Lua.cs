@@ -175,7 +175,8 @@ namespace LuaFramework
         }
 
         /// <summary>
-        /// Info set through SetInfo wins; otherwise the pending factory info is taken.
+        /// Info set through SetInfo wins; otherwise the pending factory info is taken once and
+        /// cleared, so a later component cannot reuse it.
         /// </summary>
         void Awake()
         {
@@ -186,6 +187,7 @@ namespace LuaFramework
                 {
                     CompName = m_info.CompName;
                 }
+                LRBFactory._tempInfo = null;
             }
 
             if (m_info != null && m_info.OnAwake != null)

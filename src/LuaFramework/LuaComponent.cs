@@ -150,7 +150,9 @@ namespace LuaFramework
 
         private void WriteObject(BinaryWriter bw, List<UnityEngine.Object> uList, List<AnimationCurve> acList, string name, object o)
         {
-            Type type = o.GetType();
+            // A null list element, such as an unassigned object slot, is kept as an empty object
+            // reference.
+            Type type = o != null ? o.GetType() : typeof(UnityEngine.Object);
             bw.Write(name);
 
             // Enums are stored as Int and read back as plain int; unboxing to int requires an enum
@@ -216,7 +218,7 @@ namespace LuaFramework
                 bw.Write((byte)SerializeType.AnimationCurve);
                 bw.Write((int)(acList.Count - 1));
             }
-            else if (type.IsSubclassOf(typeof(UnityEngine.Object)))
+            else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
                 uList.Add((UnityEngine.Object)o);
                 bw.Write((byte)SerializeType.UnityObject);

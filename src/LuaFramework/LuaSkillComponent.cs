@@ -152,7 +152,9 @@ namespace LuaFramework
         /// </summary>
         private void WriteObject(BinaryWriter bw, List<UnityEngine.Object> uList, List<AnimationCurve> acList, string name, object o)
         {
-            Type type = o.GetType();
+            // A null list element, such as an unassigned object slot, is kept as an empty object
+            // reference.
+            Type type = o != null ? o.GetType() : typeof(UnityEngine.Object);
             bw.Write(name);
             if(type == typeof(int) || type.BaseType == typeof(Enum))
             {
@@ -215,7 +217,7 @@ namespace LuaFramework
                 bw.Write((byte)SerializeType.AnimationCurve);
                 bw.Write(acList.Count - 1);
             }
-            else if(type.IsSubclassOf(typeof(UnityEngine.Object)))
+            else if(typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
                 uList.Add((UnityEngine.Object)o);
                 bw.Write((byte)SerializeType.UnityObject);
