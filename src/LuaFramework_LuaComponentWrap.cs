@@ -6,7 +6,7 @@ public class LuaFramework_LuaComponentWrap
 	public static void Register(LuaState L)
 	{
 		L.BeginClass(typeof(LuaFramework.LuaComponent), typeof(LuaFramework.LuaBaseBehaviour));
-		L.RegFunction("Bind", new LuaCSFunction(LuaFramework_LuaComponentWrap.Bind));
+		L.RegFunction("Bind", Bind);
 		L.EndClass();
 	}
 
@@ -16,10 +16,9 @@ public class LuaFramework_LuaComponentWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int Bind(IntPtr L)
 	{
-		int result;
 		try
 		{
-			LuaFramework.LuaComponent comp = (LuaFramework.LuaComponent)ToLua.CheckObject<LuaFramework.LuaComponent>(L, 1);
+			LuaFramework.LuaComponent comp = ToLua.CheckObject<LuaFramework.LuaComponent>(L, 1);
 			string compName = ToLua.CheckString(L, 2);
 			LuaFunction onAwake = ToLua.CheckLuaFunction(L, 3);
 			LuaFunction onStart = ToLua.CheckLuaFunction(L, 4);
@@ -32,12 +31,11 @@ public class LuaFramework_LuaComponentWrap
 			LuaFunction onTriggerEnter = ToLua.CheckLuaFunction(L, 11);
 			LuaFunction onTriggerExit = ToLua.CheckLuaFunction(L, 12);
 			LuaFramework.LuaComponent.Bind(comp, compName, onAwake, onStart, onEnable, onDisable, onDestroy, onBecameInvisible, onBecameVisible, onAnimationClipFinish, onTriggerEnter, onTriggerExit);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e);
+			return LuaDLL.toluaL_exception(L, e);
 		}
-		return result;
 	}
 }

@@ -11,21 +11,21 @@ public class Spine_Unity_SubmeshInstructionWrap
 	{
 		// Registered with no base type, so Lua sees no inherited members from this binding.
 		L.BeginClass(typeof(Spine.Unity.SubmeshInstruction), null);
-		L.RegFunction("ToString", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.ToString));
-		L.RegFunction("New", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap._CreateSpine_Unity_SubmeshInstruction));
-		L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
-		L.RegVar("skeleton", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_skeleton), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_skeleton));
-		L.RegVar("startSlot", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_startSlot), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_startSlot));
-		L.RegVar("endSlot", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_endSlot), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_endSlot));
-		L.RegVar("material", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_material), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_material));
-		L.RegVar("forceSeparate", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_forceSeparate), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_forceSeparate));
-		L.RegVar("preActiveClippingSlotSource", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_preActiveClippingSlotSource), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_preActiveClippingSlotSource));
-		L.RegVar("rawTriangleCount", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_rawTriangleCount), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_rawTriangleCount));
-		L.RegVar("rawVertexCount", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_rawVertexCount), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_rawVertexCount));
-		L.RegVar("rawFirstVertexIndex", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_rawFirstVertexIndex), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_rawFirstVertexIndex));
-		L.RegVar("hasClipping", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_hasClipping), new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.set_hasClipping));
+		L.RegFunction("ToString", ToString);
+		L.RegFunction("New", _CreateSpine_Unity_SubmeshInstruction);
+		L.RegFunction("__tostring", ToLua.op_ToString);
+		L.RegVar("skeleton", get_skeleton, set_skeleton);
+		L.RegVar("startSlot", get_startSlot, set_startSlot);
+		L.RegVar("endSlot", get_endSlot, set_endSlot);
+		L.RegVar("material", get_material, set_material);
+		L.RegVar("forceSeparate", get_forceSeparate, set_forceSeparate);
+		L.RegVar("preActiveClippingSlotSource", get_preActiveClippingSlotSource, set_preActiveClippingSlotSource);
+		L.RegVar("rawTriangleCount", get_rawTriangleCount, set_rawTriangleCount);
+		L.RegVar("rawVertexCount", get_rawVertexCount, set_rawVertexCount);
+		L.RegVar("rawFirstVertexIndex", get_rawFirstVertexIndex, set_rawFirstVertexIndex);
+		L.RegVar("hasClipping", get_hasClipping, set_hasClipping);
 		// The null setter makes SlotCount read-only, so assigning it from Lua raises an error.
-		L.RegVar("SlotCount", new LuaCSFunction(Spine_Unity_SubmeshInstructionWrap.get_SlotCount), null);
+		L.RegVar("SlotCount", get_SlotCount, null);
 		L.EndClass();
 	}
 
@@ -46,7 +46,6 @@ public class Spine_Unity_SubmeshInstructionWrap
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int ToString(IntPtr L)
 	{
-		int result;
 		try
 		{
 			// Exactly one argument is accepted, so calling with none or with extras raises a Lua
@@ -55,22 +54,20 @@ public class Spine_Unity_SubmeshInstructionWrap
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)ToLua.CheckObject(L, 1, typeof(Spine.Unity.SubmeshInstruction));
 			string s = submeshInstruction.ToString();
 			LuaDLL.lua_pushstring(L, s);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
 			// Turns the managed exception into a Lua error instead of letting it cross the native
 			// boundary.
-			result = LuaDLL.toluaL_exception(L, e);
+			return LuaDLL.toluaL_exception(L, e);
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_skeleton(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			// A nil receiver gives null here, and unboxing null throws. The catch below then
@@ -80,201 +77,181 @@ public class Spine_Unity_SubmeshInstructionWrap
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			Spine.Skeleton skeleton = submeshInstruction.skeleton;
 			ToLua.PushObject(L, skeleton);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
 			// obj is passed so the nil-value message can be chosen when the receiver was null.
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index skeleton on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index skeleton on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_startSlot(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int startSlot = submeshInstruction.startSlot;
 			LuaDLL.lua_pushinteger(L, startSlot);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index startSlot on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index startSlot on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_endSlot(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int endSlot = submeshInstruction.endSlot;
 			LuaDLL.lua_pushinteger(L, endSlot);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index endSlot on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index endSlot on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_material(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
-			UnityEngine.Material o = submeshInstruction.material;
-			ToLua.Push(L, o);
-			result = 1;
+			UnityEngine.Material material = submeshInstruction.material;
+			ToLua.Push(L, material);
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index material on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index material on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_forceSeparate(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
-			bool flag = submeshInstruction.forceSeparate;
-			LuaDLL.lua_pushboolean(L, flag);
-			result = 1;
+			bool forceSeparate = submeshInstruction.forceSeparate;
+			LuaDLL.lua_pushboolean(L, forceSeparate);
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index forceSeparate on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index forceSeparate on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_preActiveClippingSlotSource(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int preActiveClippingSlotSource = submeshInstruction.preActiveClippingSlotSource;
 			LuaDLL.lua_pushinteger(L, preActiveClippingSlotSource);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index preActiveClippingSlotSource on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index preActiveClippingSlotSource on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_rawTriangleCount(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int rawTriangleCount = submeshInstruction.rawTriangleCount;
 			LuaDLL.lua_pushinteger(L, rawTriangleCount);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawTriangleCount on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawTriangleCount on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_rawVertexCount(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int rawVertexCount = submeshInstruction.rawVertexCount;
 			LuaDLL.lua_pushinteger(L, rawVertexCount);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawVertexCount on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawVertexCount on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_rawFirstVertexIndex(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			int rawFirstVertexIndex = submeshInstruction.rawFirstVertexIndex;
 			LuaDLL.lua_pushinteger(L, rawFirstVertexIndex);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawFirstVertexIndex on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawFirstVertexIndex on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_hasClipping(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
-			bool flag = submeshInstruction.hasClipping;
-			LuaDLL.lua_pushboolean(L, flag);
-			result = 1;
+			bool hasClipping = submeshInstruction.hasClipping;
+			LuaDLL.lua_pushboolean(L, hasClipping);
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index hasClipping on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index hasClipping on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int get_SlotCount(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -282,20 +259,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			// Derived by the instruction type itself. This wrapper only reads it.
 			int slotCount = submeshInstruction.SlotCount;
 			LuaDLL.lua_pushinteger(L, slotCount);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index SlotCount on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index SlotCount on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_skeleton(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			// This pattern is shared by all setters: unbox a copy, change one field, then write
@@ -303,26 +278,24 @@ public class Spine_Unity_SubmeshInstructionWrap
 			obj = ToLua.ToObject(L, 1);
 			Spine.Unity.SubmeshInstruction submeshInstruction = (Spine.Unity.SubmeshInstruction)obj;
 			// A non-Skeleton argument raises a Lua error before anything is assigned.
-			Spine.Skeleton skeleton = (Spine.Skeleton)ToLua.CheckObject<Spine.Skeleton>(L, 2);
+			Spine.Skeleton skeleton = ToLua.CheckObject<Spine.Skeleton>(L, 2);
 			submeshInstruction.skeleton = skeleton;
 			// Without SetBack the change would stay on the local copy, and the Lua value would
 			// keep its old skeleton.
 			ToLua.SetBack(L, 1, submeshInstruction);
 			// Setters push nothing, so they return 0.
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index skeleton on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index skeleton on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_startSlot(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -334,20 +307,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			// The write-back must follow the assignment. Writing back first would store the
 			// unchanged copy.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index startSlot on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index startSlot on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_endSlot(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -356,20 +327,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			int endSlot = (int)LuaDLL.luaL_checknumber(L, 2);
 			submeshInstruction.endSlot = endSlot;
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index endSlot on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index endSlot on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_material(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -379,20 +348,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.material = material;
 			// Stores the copy carrying the new material back into argument 1.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index material on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index material on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_forceSeparate(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -403,20 +370,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.forceSeparate = forceSeparate;
 			// Without this write-back the flag change is lost on return.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index forceSeparate on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index forceSeparate on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_preActiveClippingSlotSource(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -427,20 +392,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.preActiveClippingSlotSource = preActiveClippingSlotSource;
 			// Writes the copy back so the new clipping source is visible to Lua.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index preActiveClippingSlotSource on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index preActiveClippingSlotSource on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_rawTriangleCount(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -451,20 +414,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.rawTriangleCount = rawTriangleCount;
 			// Stores the changed copy back into argument 1.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawTriangleCount on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawTriangleCount on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_rawVertexCount(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -475,20 +436,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.rawVertexCount = rawVertexCount;
 			// Stores the changed copy back into argument 1.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawVertexCount on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawVertexCount on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_rawFirstVertexIndex(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -498,20 +457,18 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.rawFirstVertexIndex = rawFirstVertexIndex;
 			// Stores the changed copy back into argument 1.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawFirstVertexIndex on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index rawFirstVertexIndex on a nil value");
 		}
-		return result;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int set_hasClipping(IntPtr L)
 	{
 		object obj = null;
-		int result;
 		try
 		{
 			obj = ToLua.ToObject(L, 1);
@@ -521,12 +478,11 @@ public class Spine_Unity_SubmeshInstructionWrap
 			submeshInstruction.hasClipping = hasClipping;
 			// Without this write-back the Lua value keeps its old hasClipping.
 			ToLua.SetBack(L, 1, submeshInstruction);
-			result = 0;
+			return 0;
 		}
 		catch (Exception e)
 		{
-			result = LuaDLL.toluaL_exception(L, e, obj, "attempt to index hasClipping on a nil value");
+			return LuaDLL.toluaL_exception(L, e, obj, "attempt to index hasClipping on a nil value");
 		}
-		return result;
 	}
 }

@@ -3,24 +3,19 @@ using LuaInterface;
 
 public class UISliderWrap
 {
-	public UISliderWrap()
-	{
-	}
-
 	public static void Register(LuaState L)
 	{
 		// Passing UIProgressBar as the base type lets scripts reach progress-bar members through a
 		// slider.
 		L.BeginClass(typeof(UISlider), typeof(UIProgressBar), null);
-		L.RegFunction("__eq", new LuaCSFunction(UISliderWrap.op_Equality));
-		L.RegFunction("__tostring", new LuaCSFunction(ToLua.op_ToString));
+		L.RegFunction("__eq", op_Equality);
+		L.RegFunction("__tostring", ToLua.op_ToString);
 		L.EndClass();
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
 	private static int op_Equality(IntPtr L)
 	{
-		int result;
 		try
 		{
 			ToLua.CheckArgsCount(L, 2);
@@ -29,14 +24,13 @@ public class UISliderWrap
 			// Unity's overloaded == applies here, so a destroyed slider compares equal to nil.
 			bool arg = a == b;
 			LuaDLL.lua_pushboolean(L, arg);
-			result = 1;
+			return 1;
 		}
 		catch (Exception e)
 		{
 			// Exceptions are turned into a Lua error rather than being let through the native
 			// callback.
-			result = LuaDLL.toluaL_exception(L, e);
+			return LuaDLL.toluaL_exception(L, e);
 		}
-		return result;
 	}
 }

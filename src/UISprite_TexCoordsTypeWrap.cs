@@ -3,22 +3,18 @@ using LuaInterface;
 
 public class UISprite_TexCoordsTypeWrap
 {
-	public UISprite_TexCoordsTypeWrap()
-	{
-	}
-
 	public static void Register(LuaState L)
 	{
 		L.BeginEnum(typeof(UISprite.TexCoordsType));
 		// The null setter makes these read-only from Lua.
-		L.RegVar("Normal", new LuaCSFunction(UISprite_TexCoordsTypeWrap.get_Normal), null);
-		L.RegVar("Special1", new LuaCSFunction(UISprite_TexCoordsTypeWrap.get_Special1), null);
-		L.RegFunction("IntToEnum", new LuaCSFunction(UISprite_TexCoordsTypeWrap.IntToEnum));
+		L.RegVar("Normal", get_Normal, null);
+		L.RegVar("Special1", get_Special1, null);
+		L.RegFunction("IntToEnum", IntToEnum);
 		L.EndEnum();
 		// These traits make tolua's generic check and push calls for this enum use the methods
 		// below.
-		TypeTraits<UISprite.TexCoordsType>.Check = new Func<IntPtr, int, bool>(UISprite_TexCoordsTypeWrap.CheckType);
-		StackTraits<UISprite.TexCoordsType>.Push = new Action<IntPtr, UISprite.TexCoordsType>(UISprite_TexCoordsTypeWrap.Push);
+		TypeTraits<UISprite.TexCoordsType>.Check = CheckType;
+		StackTraits<UISprite.TexCoordsType>.Push = Push;
 	}
 
 	private static void Push(IntPtr L, UISprite.TexCoordsType arg)
