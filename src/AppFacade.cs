@@ -24,7 +24,7 @@ public class AppFacade : Facade {
     protected override void InitFramework() {
         base.InitFramework();
         //这里注册命令
-        RegisterCommand("StartUp", typeof(StartUpCommand));
+        RegisterCommand(NotiConst.START_UP, typeof(StartUpCommand));
     }
 
     /// <summary>
@@ -32,8 +32,8 @@ public class AppFacade : Facade {
     /// </summary>
     public void StartUp() {
         //启动框架
-        SendMessageCommand("StartUp", null);
+        SendMessageCommand(NotiConst.START_UP, null);
         //移除多命令
-        RemoveMultiCommand("StartUp");
+        RemoveMultiCommand(NotiConst.START_UP);
     }
 }
