@@ -79,10 +79,10 @@ public class AnimationUVSpriteMovie : AnimationBase
         float uoffset = (m_curIndex % USize) * uscale;
         float voffset = (VSize - (m_curIndex / USize) - 1) * vscale;
         Vector2 scale = new Vector2(uscale, vscale);
-        Vector2 oofset = new Vector2(uoffset, voffset);
+        Vector2 offset = new Vector2(uoffset, voffset);
 
         m_mat.SetTextureScale("_MainTex", scale);
-        m_mat.SetTextureOffset("_MainTex", oofset);
+        m_mat.SetTextureOffset("_MainTex", offset);
     }
 
     public override void BeginPlay()

@@ -85,15 +85,15 @@ public static class EmojiText
             }
 
             // if there is an emoji in this text we are constructing
-            int substract = 0;
+            int emojiLength = 0;
             // With no matcher, every character is laid out as plain text.
             if (emojiMatching != null)
-                substract = emojiMatching(text, offset);
+                emojiLength = emojiMatching(text, offset);
 
-            if (substract > 0)
+            if (emojiLength > 0)
             {
                 //得到目标表情字符串，映射符
-                string emoji = text.Substring(offset, substract);
+                string emoji = text.Substring(offset, emojiLength);
                 // Append this segment to the final text
                 // 将[start , offset]之间的segement添加到builder中
                 builder.Append(text.Substring(start, offset - start));
@@ -132,11 +132,11 @@ public static class EmojiText
 
 
                 prev = 0;
-                start = offset + substract;
+                start = offset + emojiLength;
                 // Skips the rest of the token, and the loop's ++ consumes the last character.
                 // Example: a token of length 4 at offset 10 sets offset to 13, so the next pass
                 // starts at 14, equal to start.
-                offset += substract - 1;
+                offset += emojiLength - 1;
                 lastWasPunctuation = false;
                 // The next glyph is kerned as if it followed a space.
                 prev = 32;

@@ -23,9 +23,9 @@ public class RenderCover : MonoBehaviour
     {
         if (particles!=null)
         {
-            foreach (ParticleSystem j in particles)
+            foreach (ParticleSystem particle in particles)
             {
-                ChangeRendererSetting(j.GetComponent<Renderer>());
+                ChangeRendererSetting(particle.GetComponent<Renderer>());
             }
         }
         if (renderers!=null)
