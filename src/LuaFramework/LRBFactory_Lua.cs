@@ -146,7 +146,6 @@ namespace LuaFramework
             if (m_info != null && m_info.OnPreRender != null)
             {
                 LuaFunction func = m_info.OnPreRender;
-                func = m_info.OnPreRender;
                 func.BeginPCall();
                 func.PCall();
                 func.EndPCall();

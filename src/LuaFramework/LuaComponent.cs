@@ -216,19 +216,19 @@ namespace LuaFramework
                 // this pass.
                 acList.Add((AnimationCurve)o);
                 bw.Write((byte)SerializeType.AnimationCurve);
-                bw.Write((int)(acList.Count - 1));
+                bw.Write(acList.Count - 1);
             }
             else if (typeof(UnityEngine.Object).IsAssignableFrom(type))
             {
                 uList.Add((UnityEngine.Object)o);
                 bw.Write((byte)SerializeType.UnityObject);
-                bw.Write((int)(uList.Count - 1));
+                bw.Write(uList.Count - 1);
             }
             else if (type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
             {
                 bw.Write((byte)SerializeType.Array);
                 IList list = (IList)o;
-                bw.Write((int)list.Count);
+                bw.Write(list.Count);
                 for (int i = 0; i < list.Count; i++)
                 {
                     WriteObject(bw, uList, acList, i.ToString(), list[i]);

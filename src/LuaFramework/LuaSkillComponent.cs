@@ -229,7 +229,7 @@ namespace LuaFramework
                 // key, so nested lists work. On load they come back as object[], not as the
                 // original list type.
                 bw.Write((byte)SerializeType.Array);
-                System.Collections.IList list = ((System.Collections.IList)o);
+                IList list = (IList)o;
                 bw.Write(list.Count);
                 for(int i = 0; i < list.Count; ++i)
                 {
